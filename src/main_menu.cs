@@ -234,6 +234,14 @@ public class main_menu : MonoBehaviour {
 					audio.Play();
 				}
 			}
+			if(GUI.Button(new Rect(859,625,100,100),"",help))
+			{
+				if(PlayerPrefs.GetInt("sound") == 0)
+				{
+					audio.PlayOneShot(click_sound);                      
+				}
+				ishelp = true;
+			}
 			// "sound" uses the same inverted convention as "music": 0 means on.
 			if(PlayerPrefs.GetInt("sound") == 0)
 			{
@@ -258,8 +266,10 @@ public class main_menu : MonoBehaviour {
 		}
 		else if(pinfo){
 			GUI.DrawTexture(new Rect(0,0,native_width,native_height),pbg);
-			if(GUI.Button(new Rect(1010,720,176,70),"",next))
+			if(GUI.Button(new Rect(1010,720,176,70),"",next)){
+				loding = true;
 				Application.LoadLevel("Play");
+			}
 		}
 		else if(nam1){
 			GUI.DrawTexture(new Rect(0,0,native_width,native_height),obg);
@@ -407,8 +417,10 @@ public class main_menu : MonoBehaviour {
 			GUI.Label(new Rect(0,0,1280,800),"VS",labelStyle);
 			GUI.Label(new Rect(180,550,420,100),Global.name1,labelStyle);
 			GUI.Label(new Rect(680,550,420,100),Global.name2,labelStyle);
-			if(GUI.Button(new Rect(1010,720,176,70),"",next))
+			if(GUI.Button(new Rect(1010,720,176,70),"",next)){
+				loding = true;
 				Application.LoadLevel("Play");
+			}
 		}
 		if(loding){
 			GUI.DrawTexture(new Rect(0,0,native_width,native_height),bg);
