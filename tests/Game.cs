@@ -53,13 +53,13 @@ static class Game
 
 	public static float[] Line(string show)
 	{
-		return numbers(show, @"line \(([^)]*)\) \(([^)]*)\)", 0, 2);
+		return numbers(show, @"line \(([^)]*)\) \(([^)]*)\)", 0);
 	}
 
-	static float[] numbers(string output, string pattern, int time, int group = 1)
+	static float[] numbers(string output, string pattern, int time)
 	{
 		Match m = Regex.Matches(output, pattern)[time];
-		return m.Groups[group].Value.Split(',').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+		return m.Groups.Values.Skip(1).SelectMany(g => g.Value.Split(',')).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
 	}
 
 	// Practice from the menu to the first shot: the cue ball placed where it starts.
@@ -93,5 +93,11 @@ static class Game
 	public static string[] AllReds()
 	{
 		return Shot("red1", Enumerable.Range(1, 10).Select(i => "red" + i).ToArray());
+	}
+
+	// The two-player HUD's names and scores.
+	public static string Score(int alice, int bob)
+	{
+		return "label Alice\nlabel Bob\nlabel " + alice + "\nlabel " + bob + "\n";
 	}
 }
