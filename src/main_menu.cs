@@ -108,9 +108,10 @@ public class main_menu : MonoBehaviour {
 			isplay = false;
 			ishelp = false;
 			isquit = false;
+			Invoke("udfstart", 2);
 		}
-		
-		udfstart();
+		else
+			udfstart();
 		
 		Handheld.StopActivityIndicator();
 		exit_controller = (Exit_Controller)gameObject.GetComponent(typeof(Exit_Controller));

@@ -10,7 +10,10 @@ using System.Text.RegularExpressions;
 // state), and reads what it printed.
 static class Game
 {
-	public static string Play(IEnumerable<string> commands)
+	// Past the splash, which the menu shows for 2 s when the game starts.
+	public static string Play(IEnumerable<string> commands) { return Launch(new[] { "wait 2" }.Concat(commands)); }
+
+	public static string Launch(IEnumerable<string> commands)
 	{
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "example.dll"))
 		{

@@ -9,10 +9,13 @@ public class MenuTests
 	[Fact]
 	public void StartsOnTheHomeScreenWithMusic()
 	{
-		string output = Game.Play("show");
+		string output = Game.Launch(new[] { "show", "wait 2", "show" });
 		Assert.Contains("ads: interstitial requested", output);
 		Assert.Contains("play bg_music (loop)", output);
-		string home = Game.Shows(output)[0];
+		string[] shows = Game.Shows(output);
+		Assert.Contains("texture splash", shows[0]);
+		Assert.DoesNotContain("button", shows[0]);
+		string home = shows[1];
 		foreach (string drawn in new[] { "texture bg", "button btn_practice", "button btn_play", "button music_on", "button sound_on", "button exit_guistyle", "button help" })
 			Assert.Contains(drawn, home);
 	}

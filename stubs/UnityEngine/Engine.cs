@@ -279,6 +279,15 @@ namespace UnityEngine
 			Engine.routines.Add(r);
 			r.next();
 		}
+
+		// Calls the method by name after the time given, as a routine.
+		public void Invoke(string methodName, float time) { StartCoroutine(invoke(methodName, time)); }
+
+		IEnumerator invoke(string methodName, float time)
+		{
+			yield return new WaitForSeconds(time);
+			Engine.call(this, methodName);
+		}
 	}
 
 	public class WaitForSeconds
