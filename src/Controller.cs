@@ -1262,6 +1262,7 @@ public class Controller : MonoBehaviour
                 if (Global.player1) score1 = score1 - minus;
                 else score2 = score2 - minus;
                 minus = 0;
+                plus = 0;
                 if (Global.player1) Global.player1 = false; else Global.player1 = true;
                 if (Global.mode == 1) wari_change = true;
             }

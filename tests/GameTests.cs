@@ -181,11 +181,13 @@ public class GameTests
 	[InlineData("black(Clone)", null, 7)]
 	[InlineData(null, null, 4)]
 	[InlineData("red2", "pink(Clone)", 6)]
-	public void FoulCostsTheFoulerAndPassesTheTurn(string first, string pot, int cost)
+	[InlineData("black(Clone)", "red3", 7, "yellow(Clone)")]
+	public void FoulCostsTheFoulerAndPassesTheTurn(string first, string pot, int cost, string next = null)
 	{
 		List<string> c = Game.TwoPlayers();
 		c.AddRange(pot == null ? Game.Shot(first) : Game.Shot(first, pot));
 		c.AddRange(new[] { "show", "tap 808 485", "wait 0.02", "show" });
+		if (next != null) c.AddRange(Game.Shot(next).Append("show"));
 		string[] shows = Game.Shows(Game.Play(c));
 		Assert.Contains(Game.Score(-cost, 0), shows[0]);
 		Assert.Contains("texture gpatti", shows[0]);
@@ -194,6 +196,8 @@ public class GameTests
 		// Yes gives the turn back to Alice.
 		Assert.Contains("texture patti", shows[1]);
 		Assert.DoesNotContain("Play Again?", shows[1]);
+		// The red that the foul potted scores nothing, then or with Alice's next shot, which passes the turn.
+		if (next != null) Assert.Contains(Game.Score(-cost, 0) + "texture nred 780", shows[2]);
 	}
 
 	[Fact]
