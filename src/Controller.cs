@@ -1292,31 +1292,20 @@ public class Controller : MonoBehaviour
 
             lr.SetVertexCount(2);
             
-            int q = 20;
-            this.transform.eulerAngles = new Vector3(q, this.transform.eulerAngles.y, this.transform.eulerAngles.z);
-            int w = 90;
-            this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x, w, this.transform.eulerAngles.z);
-            int e = 0;
-            this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y, e);
+            this.transform.eulerAngles = new Vector3(20, this.transform.eulerAngles.y, this.transform.eulerAngles.z);
+            this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x, 90, this.transform.eulerAngles.z);
+            this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y, 0);
             // Camera and danda are both placed 12 units behind the cue ball on -x. The camera
             // faces yaw 90 and danda yaw 270, so they start aligned for the next shot.
-            float r = ball_main.transform.position.x - 12;
-            this.transform.position = new Vector3(r, this.transform.position.y, this.transform.position.z);
-            float t = ball_main.transform.position.z;
-            this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, t);
+            this.transform.position = new Vector3(ball_main.transform.position.x - 12, this.transform.position.y, this.transform.position.z);
+            this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, ball_main.transform.position.z);
 
-            int y = 357;
-            danda.transform.eulerAngles = new Vector3(y, danda.transform.eulerAngles.y, danda.transform.eulerAngles.z);
-            int u = 270;
-            danda.transform.eulerAngles = new Vector3(danda.transform.eulerAngles.x, u, danda.transform.eulerAngles.z);
-            int i = 0;
-            danda.transform.eulerAngles = new Vector3(danda.transform.eulerAngles.x, danda.transform.eulerAngles.y, i);
-            float o = ball_main.transform.position.x - 12;
-            danda.transform.position = new Vector3(o, danda.transform.position.y, danda.transform.position.z);
-            float p = -0.8254167f;
-            danda.transform.position = new Vector3(danda.transform.position.x, p, danda.transform.position.z);
-            float a = ball_main.transform.position.z;
-            danda.transform.position = new Vector3(danda.transform.position.x, danda.transform.position.y, a);
+            danda.transform.eulerAngles = new Vector3(357, danda.transform.eulerAngles.y, danda.transform.eulerAngles.z);
+            danda.transform.eulerAngles = new Vector3(danda.transform.eulerAngles.x, 270, danda.transform.eulerAngles.z);
+            danda.transform.eulerAngles = new Vector3(danda.transform.eulerAngles.x, danda.transform.eulerAngles.y, 0);
+            danda.transform.position = new Vector3(ball_main.transform.position.x - 12, danda.transform.position.y, danda.transform.position.z);
+            danda.transform.position = new Vector3(danda.transform.position.x, -0.8254167f, danda.transform.position.z);
+            danda.transform.position = new Vector3(danda.transform.position.x, danda.transform.position.y, ball_main.transform.position.z);
 
             if (!mycam) top_cam.SetActive(false);
             else tcam = true;
