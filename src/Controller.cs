@@ -1320,8 +1320,8 @@ public class Controller : MonoBehaviour
 	{
 		// All Rects below are in 1280 × 800 units and scaled to the screen. Example: at 1920 ×
 		// 1200, rx = ry = 1.5.
-		float rx = (float)Screen.width / native_width;
-        float ry = (float)Screen.height / native_height;
+		float rx = Screen.width / native_width;
+        float ry = Screen.height / native_height;
         GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(rx, ry, 1));
         
         if (isGameOver)
