@@ -1328,10 +1328,10 @@ public class Controller : MonoBehaviour
         {
             GUI.DrawTexture(new Rect(250, 150, 740, 540), game_over);
             PlayerPrefs.SetInt("showVideo", 1);
-            GUI.Label(new Rect(0, 275, 1280, 100), Global.name1 + " : " + score1.ToString() + "   " + Global.name2 + " : " + score2.ToString(), cStyle);
-            if (score1 > score2) GUI.Label(new Rect(0, 375, 1280, 100), Global.name1 + " Wins", cStyle);
-            else if (score2 > score1) GUI.Label(new Rect(0, 375, 1280, 100), Global.name2 + " Wins", cStyle);
-            else GUI.Label(new Rect(0, 375, 1280, 100), "Match Draw...", cStyle);
+            GUI.Label(new Rect(0, 275, native_width, 100), Global.name1 + " : " + score1.ToString() + "   " + Global.name2 + " : " + score2.ToString(), cStyle);
+            if (score1 > score2) GUI.Label(new Rect(0, 375, native_width, 100), Global.name1 + " Wins", cStyle);
+            else if (score2 > score1) GUI.Label(new Rect(0, 375, native_width, 100), Global.name2 + " Wins", cStyle);
+            else GUI.Label(new Rect(0, 375, native_width, 100), "Match Draw...", cStyle);
 
             if (GUI.Button(new Rect(510, 470, 260, 60), string.Empty, mainmenu))
             {
@@ -1380,7 +1380,7 @@ public class Controller : MonoBehaviour
         {
             if (cue_point)
             {
-                GUI.DrawTexture(new Rect(0, 0, 1280, 800), dark);
+                GUI.DrawTexture(new Rect(0, 0, native_width, native_height), dark);
                 if (GUI.RepeatButton(new Rect(native_width / 2 - 200, native_height / 2 - 200, 400, 400), string.Empty, pont))
                 {
                     if (Input.touchCount > 0)
@@ -1413,7 +1413,7 @@ public class Controller : MonoBehaviour
 
             if (mset)
             {
-                GUI.Label(new Rect(0, 200, 1280, 100), "Place The CueBall...", cStyle);
+                GUI.Label(new Rect(0, 200, native_width, 100), "Place The CueBall...", cStyle);
 
                 if (GUI.Button(new Rect(580, 300, 176, 70), string.Empty, done))
                 {
@@ -1542,12 +1542,12 @@ public class Controller : MonoBehaviour
                         // tt drops at half speed, so the 3 set at 1543 keeps the turn banner up
                         // for about 6 s.
                         tt -= Time.deltaTime / 2;
-                        if (tt > 0) GUI.Label(new Rect(0, 120, 1280, 100), Global.name1 + "'s Turn...", cStyle);
+                        if (tt > 0) GUI.Label(new Rect(0, 120, native_width, 100), Global.name1 + "'s Turn...", cStyle);
                     }
                     else
                     {
                         tt -= Time.deltaTime / 2;
-                        if (tt > 0) GUI.Label(new Rect(0, 120, 1280, 100), Global.name2 + "'s Turn...", cStyle);
+                        if (tt > 0) GUI.Label(new Rect(0, 120, native_width, 100), Global.name2 + "'s Turn...", cStyle);
                     }
 
 
@@ -1676,7 +1676,7 @@ public class Controller : MonoBehaviour
             }
             if (wari_change)
             {
-                GUI.DrawTexture(new Rect(0, 0, 1280, 800), dark);
+                GUI.DrawTexture(new Rect(0, 0, native_width, native_height), dark);
                 if(Global.player1) GUI.Label(new Rect(170, 280, 940, 100), "Do you Want " + Global.name2 + " to Play Again?", cStyle);
                 else GUI.Label(new Rect(170, 280, 940, 100), "Do you Want " + Global.name1 + " to Play Again?", cStyle);
 

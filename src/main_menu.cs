@@ -415,7 +415,7 @@ public class main_menu : MonoBehaviour {
 			// Global.p1 and Global.p2 must be in the range 0..9 to index flags.
 			GUI.DrawTexture(new Rect(180,254,420,292),flags[Global.p1]);
 			GUI.DrawTexture(new Rect(680,254,420,292),flags[Global.p2]);
-			GUI.Label(new Rect(0,0,1280,800),"VS",labelStyle);
+			GUI.Label(new Rect(0,0,native_width,native_height),"VS",labelStyle);
 			GUI.Label(new Rect(180,550,420,100),Global.name1,labelStyle);
 			GUI.Label(new Rect(680,550,420,100),Global.name2,labelStyle);
 			if(GUI.Button(new Rect(1010,720,176,70),"",next)){
