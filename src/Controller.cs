@@ -62,7 +62,7 @@ public class Controller : MonoBehaviour
     public static bool mset;
     /// <summary>
     /// Ball-on state: red, then any after a red, then yel through bla in order once reds are gone.
-    /// The shown code keeps at most one of these true.
+    /// Controller keeps at most one of these true.
     /// </summary>
     [System.NonSerialized]
     public static bool red;
@@ -1539,8 +1539,8 @@ public class Controller : MonoBehaviour
                 {
                     if (Global.player1)
                     {
-                        // tt drops at half speed, so the 3 set at 1543 keeps the turn banner up
-                        // for about 6 s.
+                        // tt drops at half speed, so the 3 it is reset to below keeps the turn
+                        // banner up for about 6 s.
                         tt -= Time.deltaTime / 2;
                         if (tt > 0) GUI.Label(new Rect(0, 120, native_width, 100), Global.name1 + "'s Turn...", cStyle);
                     }
