@@ -122,13 +122,13 @@ public class Controller : MonoBehaviour
 	
 	private float distance;
 	
-    private float mango;
+    private float power_time;
 
     /// <summary>
     /// Shot power, 0–5, set while the hit button is held.
     /// </summary>
     [System.NonSerialized]
-    public static float variable;
+    public static float power;
 
     private bool lleft;
     private bool rrite;
@@ -255,7 +255,7 @@ public class Controller : MonoBehaviour
         cam_rot = this.transform.eulerAngles;
         mset = true;
         clevel = 900;
-        variable = 0;
+        power = 0;
 
         isGameOver = false;
 	    isGamePaused = false;
@@ -1208,12 +1208,12 @@ public class Controller : MonoBehaviour
         {
             top_cam.SetActive(true);
         }
-        // danda is pulled back by -400 × variable along dir, then after 0.4 s pushed by 1000 ×
-        // variable. Only x and z of dir are used. Example: variable 2.5 gives 1000 back and 2500
+        // danda is pulled back by -400 × power along dir, then after 0.4 s pushed by 1000 ×
+        // power. Only x and z of dir are used. Example: power 2.5 gives 1000 back and 2500
         // forward, scaled by each dir component.
-        danda.rigidbody.AddForce(dir.x * -400 * variable, 0, dir.z * -400 * variable);
+        danda.rigidbody.AddForce(dir.x * -400 * power, 0, dir.z * -400 * power);
         yield return new WaitForSeconds(0.4f);
-        danda.rigidbody.AddForce(dir.x * 1000 * variable, 0, dir.z * 1000 * variable);
+        danda.rigidbody.AddForce(dir.x * 1000 * power, 0, dir.z * 1000 * power);
         tcam = false;
         btn = false;
 
@@ -1613,39 +1613,39 @@ public class Controller : MonoBehaviour
                 if (GUI.RepeatButton(new Rect(native_width - 168, native_height - 168, 100, 100), string.Empty, hit_btn) && !flik)
                 {
                     atom = false;
-                    // Power oscillates. Lerp clamps t at 1, so variable reaches exactly 5 after
+                    // Power oscillates. Lerp clamps t at 1, so power reaches exactly 5 after
                     // one second held (0.4 s → 2), then ramps back to 0, and so on. The exact ==
                     // tests rely on that clamping.
                     if (inc_dec % 2 == 0)
                     {
-                        mango += Time.deltaTime;
-                        variable = Mathf.Lerp(0, 5, mango);
-                        if (variable == 5)
+                        power_time += Time.deltaTime;
+                        power = Mathf.Lerp(0, 5, power_time);
+                        if (power == 5)
                         {
-                            mango = 0;
+                            power_time = 0;
                             inc_dec = inc_dec + 1;
                         }
                     }
                     else
                     {
-                        mango += Time.deltaTime;
-                        variable = Mathf.Lerp(5, 0, mango);
-                        if (variable == 0)
+                        power_time += Time.deltaTime;
+                        power = Mathf.Lerp(5, 0, power_time);
+                        if (power == 0)
                         {
-                            mango = 0;
+                            power_time = 0;
                             inc_dec = inc_dec + 1;
                         }
                     }
                     // Negative height draws the bar upward from y 605. Full power 5 × 82 = 410,
                     // matching the 410-high pb_bg drawn from 195 to 605.
-                    GUI.DrawTexture(new Rect(1230, 605, 20, -82 * variable), pb);
+                    GUI.DrawTexture(new Rect(1230, 605, 20, -82 * power), pb);
                 }
                 else if (Event.current.type == EventType.Repaint)
                 {
                     if (!atom)
                     {
                         atom = true;
-                        mango = 0;
+                        power_time = 0;
                         inc_dec = 0;
                         stime = 0;
                         dir = Camera.main.transform.forward;
