@@ -143,11 +143,11 @@ public class Controller : MonoBehaviour
     private float hp;
     private float hph = 0;
     
-    private float mangof;
-    private float variablef; 
+    private float foul_time;
+    private float foul_width; 
 
     private float amb;
-    private float h_variablef;
+    private float foul_height;
     private float rem_time = 5;
 
     private bool tcam;
@@ -1662,16 +1662,16 @@ public class Controller : MonoBehaviour
                 rem_time -= Time.deltaTime;
                 if (rem_time < 1)
                 {
-                    mangof = 0;
+                    foul_time = 0;
                     fol = false;
                     rem_time = 5; 
                 }
                 else
                 {
-                    mangof += Time.deltaTime / 2;
-                    variablef = Mathf.Lerp(0, 270, mangof);
-                    h_variablef = Mathf.Lerp(0, 100, mangof);
-                    GUI.DrawTexture(new Rect(native_width / 2 - variablef / 2, native_height / 2 - h_variablef / 2, variablef, h_variablef), fool);
+                    foul_time += Time.deltaTime / 2;
+                    foul_width = Mathf.Lerp(0, 270, foul_time);
+                    foul_height = Mathf.Lerp(0, 100, foul_time);
+                    GUI.DrawTexture(new Rect(native_width / 2 - foul_width / 2, native_height / 2 - foul_height / 2, foul_width, foul_height), fool);
                 }
             }
             if (wari_change)
