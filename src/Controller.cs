@@ -47,8 +47,8 @@ public class Controller : MonoBehaviour
     public GameObject danda;
     public GameObject top_cam;
 
-	private bool khed;
-    private bool atom;
+	private bool shooting;
+    private bool aiming;
     private bool shot;
     private bool flik;
     private bool daction;
@@ -146,7 +146,7 @@ public class Controller : MonoBehaviour
     private float foul_time;
     private float foul_width; 
 
-    private float amb;
+    private float aim_time;
     private float foul_height;
     private float rem_time = 5;
 
@@ -259,7 +259,7 @@ public class Controller : MonoBehaviour
 
         isGameOver = false;
 	    isGamePaused = false;
-        atom = true;
+        aiming = true;
         btn = false;
         Global.mnum = false;
         score1 = 0;
@@ -1099,8 +1099,8 @@ public class Controller : MonoBehaviour
         else lleft = true;
 
         // Aiming runs only while a shot is ready (btn), outside the spin screen, before charging
-        // starts (atom), and with no replay prompt showing.
-        if (Input.touchCount > 0 && btn && !cue_point && atom && !wari_change)
+        // starts (aiming), and with no replay prompt showing.
+        if (Input.touchCount > 0 && btn && !cue_point && aiming && !wari_change)
         {
             Touch Hit = Input.GetTouch(0);
             TouchPhase hitphase = Input.GetTouch(0).phase;
@@ -1117,13 +1117,13 @@ public class Controller : MonoBehaviour
                 {
                     if (mycam)
                     {
-                        amb += Time.deltaTime;
+                        aim_time += Time.deltaTime;
                         // Camera and danda rotate about the same pivot by the same angle, so they
-                        // stay aligned. amb grows while the touch lasts and Lerp clamps at 1, so
-                        // rotation ramps up over the first second of a drag. Example: amb 0.5 and
-                        // force.x 100 give 100 / 20 × 0.5 = 2.5 degrees per frame.
-                        transform.RotateAround(ball_main.transform.position, Vector3.up, Mathf.Lerp(0, Hit.deltaPosition.y + Hit.deltaPosition.x, amb));
-                        danda.transform.RotateAround(ball_main.transform.position, Vector3.up, Mathf.Lerp(0, Hit.deltaPosition.y + Hit.deltaPosition.x, amb));
+                        // stay aligned. aim_time grows while the touch lasts and Lerp clamps at 1,
+                        // so rotation ramps up over the first second of a drag. Example: aim_time
+                        // 0.5 and force.x 100 give 100 / 20 × 0.5 = 2.5 degrees per frame.
+                        transform.RotateAround(ball_main.transform.position, Vector3.up, Mathf.Lerp(0, Hit.deltaPosition.y + Hit.deltaPosition.x, aim_time));
+                        danda.transform.RotateAround(ball_main.transform.position, Vector3.up, Mathf.Lerp(0, Hit.deltaPosition.y + Hit.deltaPosition.x, aim_time));
                     }
                     else
                     {
@@ -1137,15 +1137,15 @@ public class Controller : MonoBehaviour
                         {
                             transform.position = new Vector3(transform.position.x, transform.position.y - 0.2f, transform.position.z);
                         }
-                        amb += Time.deltaTime;
-                        transform.RotateAround(ball_main.transform.position, Vector3.up, Mathf.Lerp(0, force.x / 20, amb));
-                        danda.transform.RotateAround(ball_main.transform.position, Vector3.up, Mathf.Lerp(0, force.x / 20, amb));
+                        aim_time += Time.deltaTime;
+                        transform.RotateAround(ball_main.transform.position, Vector3.up, Mathf.Lerp(0, force.x / 20, aim_time));
+                        danda.transform.RotateAround(ball_main.transform.position, Vector3.up, Mathf.Lerp(0, force.x / 20, aim_time));
                     }
                 }
             }
             else if (hitphase == TouchPhase.Ended)
             {
-                amb = 0;
+                aim_time = 0;
             }
         }
         
@@ -1157,7 +1157,7 @@ public class Controller : MonoBehaviour
         // the line keeps its last positions.
         if (top_cam.active == false || (tcam && mycam))
         {
-            if (khed == false)
+            if (shooting == false)
             {
                 if (Physics.Raycast(ball_main.transform.position, fwd, out mid_hit))
                 {
@@ -1196,8 +1196,8 @@ public class Controller : MonoBehaviour
     
     IEnumerator action()
     {
-        // khed stops Update from drawing the aim line until regen clears it.
-        khed = true;
+        // shooting stops Update from drawing the aim line until regen clears it.
+        shooting = true;
         dir = Camera.main.transform.forward;
         if (!mycam)
         {
@@ -1241,7 +1241,7 @@ public class Controller : MonoBehaviour
         transform.position = cam_pos;
         transform.eulerAngles = cam_rot;
         camo = false;
-        khed = false;
+        shooting = false;
         // During placement only the top camera is used; the turn is toggled in the final else.
         if (mset) top_cam.SetActive(true);
         if (mset == false)
@@ -1612,7 +1612,7 @@ public class Controller : MonoBehaviour
                 GUI.DrawTexture(new Rect(1228, 195, 20, 410), pb_bg);
                 if (GUI.RepeatButton(new Rect(native_width - 168, native_height - 168, 100, 100), string.Empty, hit_btn) && !flik)
                 {
-                    atom = false;
+                    aiming = false;
                     // Power oscillates. Lerp clamps t at 1, so power reaches exactly 5 after
                     // one second held (0.4 s → 2), then ramps back to 0, and so on. The exact ==
                     // tests rely on that clamping.
@@ -1642,9 +1642,9 @@ public class Controller : MonoBehaviour
                 }
                 else if (Event.current.type == EventType.Repaint)
                 {
-                    if (!atom)
+                    if (!aiming)
                     {
-                        atom = true;
+                        aiming = true;
                         power_time = 0;
                         inc_dec = 0;
                         stime = 0;
