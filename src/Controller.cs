@@ -130,8 +130,8 @@ public class Controller : MonoBehaviour
     [System.NonSerialized]
     public static float power;
 
-    private bool lleft;
-    private bool rrite;
+    private bool can_lower;
+    private bool can_raise;
     private bool wari_change;
 	
     private float stime;
@@ -268,8 +268,8 @@ public class Controller : MonoBehaviour
         plus = 0;
         Global.player1 = true;
 
-        lleft = true;
-        rrite = true;
+        can_lower = true;
+        can_raise = true;
 
         // These statics survive scene reloads, so every one is reset here rather than relying on
         // field initialisers.
@@ -1092,11 +1092,11 @@ public class Controller : MonoBehaviour
             fol = true;
         }
 
-        if (transform.position.y >= 10) rrite = false;
-        else rrite = true;
+        if (transform.position.y >= 10) can_raise = false;
+        else can_raise = true;
 
-        if (transform.position.y <= 1) lleft = false;
-        else lleft = true;
+        if (transform.position.y <= 1) can_lower = false;
+        else can_lower = true;
 
         // Aiming runs only while a shot is ready (btn), outside the spin screen, before charging
         // starts (aiming), and with no replay prompt showing.
@@ -1128,12 +1128,12 @@ public class Controller : MonoBehaviour
                     else
                     {
                         // A vertical delta over 3 pixels moves the camera 0.2 in y, limited by
-                        // rrite and lleft to the band between 1 and 10.
-                        if (Hit.deltaPosition.y > 3 && rrite)
+                        // can_raise and can_lower to the band between 1 and 10.
+                        if (Hit.deltaPosition.y > 3 && can_raise)
                         {
                             transform.position = new Vector3(transform.position.x, transform.position.y + 0.2f, transform.position.z);
                         }
-                        else if (Hit.deltaPosition.y < -3 && lleft)
+                        else if (Hit.deltaPosition.y < -3 && can_lower)
                         {
                             transform.position = new Vector3(transform.position.x, transform.position.y - 0.2f, transform.position.z);
                         }
