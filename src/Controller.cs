@@ -357,25 +357,25 @@ public class Controller : MonoBehaviour
         {
             // Only the sign of each touch delta counts. Each Moved touch steps 0.02 per
             // FixedUpdate; screen x moves world x and screen y moves world z.
-            foreach(Touch ua in Input.touches)
+            foreach(Touch touch in Input.touches)
             {
-				if(ua.phase == TouchPhase.Moved)
+				if(touch.phase == TouchPhase.Moved)
 				{
 					Debug.Log("Touching touching");
-	                if (ua.deltaPosition.x > 0)
+	                if (touch.deltaPosition.x > 0)
 	                {
 	                    ball_main.transform.position = new Vector3(ball_main.transform.position.x + 0.02f, ball_main.transform.position.y, ball_main.transform.position.z);
 	                }
-	                else if (ua.deltaPosition.x < 0)
+	                else if (touch.deltaPosition.x < 0)
 	                {
 	                    ball_main.transform.position = new Vector3(ball_main.transform.position.x - 0.02f, ball_main.transform.position.y, ball_main.transform.position.z);
 	                }
 
-	                if (ua.deltaPosition.y > 0)
+	                if (touch.deltaPosition.y > 0)
 	                {
 	                    ball_main.transform.position = new Vector3(ball_main.transform.position.x, ball_main.transform.position.y, ball_main.transform.position.z + 0.02f);
 	                }
-	                else if (ua.deltaPosition.y < 0)
+	                else if (touch.deltaPosition.y < 0)
 	                {
 	                    ball_main.transform.position = new Vector3(ball_main.transform.position.x, ball_main.transform.position.y, ball_main.transform.position.z - 0.02f);
 	                }
@@ -1102,15 +1102,15 @@ public class Controller : MonoBehaviour
         // starts (aiming), and with no replay prompt showing.
         if (Input.touchCount > 0 && btn && !cue_point && aiming && !wari_change)
         {
-            Touch Hit = Input.GetTouch(0);
-            TouchPhase hitphase = Input.GetTouch(0).phase;
-            if (hitphase == TouchPhase.Began)
+            Touch touch = Input.GetTouch(0);
+            TouchPhase phase = Input.GetTouch(0).phase;
+            if (phase == TouchPhase.Began)
             {
-                startPos = Hit.position;
+                startPos = touch.position;
             }
-            else if (hitphase == TouchPhase.Moved)
+            else if (phase == TouchPhase.Moved)
             {
-                endPos = Hit.position;
+                endPos = touch.position;
                 force = endPos - startPos;
                 // Aiming rotation is disabled while the cue ball is being placed.
                 if (!mset)
@@ -1122,18 +1122,18 @@ public class Controller : MonoBehaviour
                         // stay aligned. aim_time grows while the touch lasts and Lerp clamps at 1,
                         // so rotation ramps up over the first second of a drag. Example: aim_time
                         // 0.5 and force.x 100 give 100 / 20 × 0.5 = 2.5 degrees per frame.
-                        transform.RotateAround(ball_main.transform.position, Vector3.up, Mathf.Lerp(0, Hit.deltaPosition.y + Hit.deltaPosition.x, aim_time));
-                        danda.transform.RotateAround(ball_main.transform.position, Vector3.up, Mathf.Lerp(0, Hit.deltaPosition.y + Hit.deltaPosition.x, aim_time));
+                        transform.RotateAround(ball_main.transform.position, Vector3.up, Mathf.Lerp(0, touch.deltaPosition.y + touch.deltaPosition.x, aim_time));
+                        danda.transform.RotateAround(ball_main.transform.position, Vector3.up, Mathf.Lerp(0, touch.deltaPosition.y + touch.deltaPosition.x, aim_time));
                     }
                     else
                     {
                         // A vertical delta over 3 pixels moves the camera 0.2 in y, limited by
                         // can_raise and can_lower to the band between 1 and 10.
-                        if (Hit.deltaPosition.y > 3 && can_raise)
+                        if (touch.deltaPosition.y > 3 && can_raise)
                         {
                             transform.position = new Vector3(transform.position.x, transform.position.y + 0.2f, transform.position.z);
                         }
-                        else if (Hit.deltaPosition.y < -3 && can_lower)
+                        else if (touch.deltaPosition.y < -3 && can_lower)
                         {
                             transform.position = new Vector3(transform.position.x, transform.position.y - 0.2f, transform.position.z);
                         }
@@ -1143,7 +1143,7 @@ public class Controller : MonoBehaviour
                     }
                 }
             }
-            else if (hitphase == TouchPhase.Ended)
+            else if (phase == TouchPhase.Ended)
             {
                 aim_time = 0;
             }
@@ -1385,11 +1385,11 @@ public class Controller : MonoBehaviour
                 {
                     if (Input.touchCount > 0)
                     {
-                        Touch Hit = Input.GetTouch(0);
-                        TouchPhase hitphase = Input.GetTouch(0).phase;
-                        if (hitphase == TouchPhase.Moved)
+                        Touch touch = Input.GetTouch(0);
+                        TouchPhase phase = Input.GetTouch(0).phase;
+                        if (phase == TouchPhase.Moved)
                         {
-                            endPos = Hit.position;
+                            endPos = touch.position;
                             hp = endPos.y;
                             hph = endPos.x;
                         }
