@@ -175,7 +175,7 @@ public class Controller : MonoBehaviour
 
     private float Radius = 2;
     private float Dist;
-    private float tt = 3;
+    private float turn_time = 3;
 
     private int score1 = 0;
     private int score2 = 0;
@@ -1539,15 +1539,15 @@ public class Controller : MonoBehaviour
                 {
                     if (Global.player1)
                     {
-                        // tt drops at half speed, so the 3 it is reset to below keeps the turn
-                        // banner up for about 6 s.
-                        tt -= Time.deltaTime / 2;
-                        if (tt > 0) GUI.Label(new Rect(0, 120, native_width, 100), Global.name1 + "'s Turn...", cStyle);
+                        // turn_time drops at half speed, so the 3 it is reset to below keeps the
+                        // turn banner up for about 6 s.
+                        turn_time -= Time.deltaTime / 2;
+                        if (turn_time > 0) GUI.Label(new Rect(0, 120, native_width, 100), Global.name1 + "'s Turn...", cStyle);
                     }
                     else
                     {
-                        tt -= Time.deltaTime / 2;
-                        if (tt > 0) GUI.Label(new Rect(0, 120, native_width, 100), Global.name2 + "'s Turn...", cStyle);
+                        turn_time -= Time.deltaTime / 2;
+                        if (turn_time > 0) GUI.Label(new Rect(0, 120, native_width, 100), Global.name2 + "'s Turn...", cStyle);
                     }
 
 
@@ -1653,7 +1653,7 @@ public class Controller : MonoBehaviour
                     }
                 }
             }
-            else tt = 3;
+            else turn_time = 3;
 
             if (fol)
             {
