@@ -1103,7 +1103,7 @@ public class Controller : MonoBehaviour
         if (Input.touchCount > 0 && btn && !cue_point && aiming && !wari_change)
         {
             Touch touch = Input.GetTouch(0);
-            TouchPhase phase = Input.GetTouch(0).phase;
+            TouchPhase phase = touch.phase;
             if (phase == TouchPhase.Began)
             {
                 startPos = touch.position;
@@ -1386,7 +1386,7 @@ public class Controller : MonoBehaviour
                     if (Input.touchCount > 0)
                     {
                         Touch touch = Input.GetTouch(0);
-                        TouchPhase phase = Input.GetTouch(0).phase;
+                        TouchPhase phase = touch.phase;
                         if (phase == TouchPhase.Moved)
                         {
                             endPos = touch.position;
